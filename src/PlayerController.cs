@@ -323,15 +323,15 @@ public class PlayerController : MonoBehaviour {
                 transform.Translate(new Vector3(0, -Time.deltaTime));
         }else if (followCircle == true)
         {
-            // The player is rotated 180 degrees about y when facing right, so a local translate
-            // has to be negated to follow the platform.
+            // The player is rotated 180 degrees about y when facing right, which flips the x of a
+            // local translate but not its y, so only x is negated to follow the platform.
             if (currentDirection == "left")
                 transform.Translate(circularMover.trans);
 
             // With currentDirection null, neither branch runs and the player does not follow the
             // circle.
             if (currentDirection == "right")
-                transform.Translate(-circularMover.trans);
+                transform.Translate(new Vector3(-circularMover.trans.x, circularMover.trans.y));
         }
 
         //Checks if the player is playing its walk animation
