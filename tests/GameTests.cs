@@ -1,7 +1,6 @@
 // The game's jobs, played through the start's own scenes and commands on the engine stand-in.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
