@@ -60,6 +60,7 @@ public static class Game
                 return null;
             case "press" when Key(1):
                 Hold(key, Step);
+                Frames(Step);
                 return null;
             case "wait" when Seconds(1):
                 Frames(seconds);

@@ -30,8 +30,8 @@ public class CatController : MonoBehaviour {
         //Checks if the player is in the raycast
         if (hit.collider != null && hit.collider.gameObject.tag == "Player")
         {
-            //Checks if the cat has jumped or not
-            if (jumped == false)
+            //Checks if the cat has jumped or is already launched
+            if (jumped == false && !IsInvoking("Jumped"))
             {
                 //Checks the distance the raycast hit the player's collider at
                 if (hit.distance <= triggerDist )

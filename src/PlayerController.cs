@@ -16,10 +16,9 @@ public class PlayerController : MonoBehaviour {
     private const int STATE_CLIMB = 3;
     private int currentAnimation = STATE_IDLE;
     /// <summary>
-    /// Stays null in scenes other than the three named ones until the first turn, which also leaves
-    /// platform following off.
+    /// Facing left unless the scene is one that starts facing right.
     /// </summary>
-    private string currentDirection;
+    private string currentDirection = "left";
 
     //Movement coordinates of the mover
     private Vector3 newPos;
@@ -61,10 +60,13 @@ public class PlayerController : MonoBehaviour {
     private bool followMover;
     private bool followCircle;
     /// <summary>
-    /// Set by the first platform contact and cleared only by a jump, so walking off a ledge keeps
-    /// it true.
+    /// Set by a platform contact and cleared by a jump, a knockback or leaving every surface.
     /// </summary>
     private bool isGrounded;
+    //Number of surfaces the player is touching
+    private int surfacesTouched;
+    //Jump key pressed in Update, kept for the next fixed step
+    private bool jumpPressed;
     private bool hasDoubleJumped;
     private bool doubleJump;
 
@@ -211,7 +213,7 @@ public class PlayerController : MonoBehaviour {
          * or checks if the player is using a double jump in clouds level and the player
          * has a double jumped
          */
-        else if (Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.Space))
+        else if (jumpPressed)
             if (moveControlsLocked == false)
             {
                 //A normal jump
@@ -238,6 +240,7 @@ public class PlayerController : MonoBehaviour {
                     hasDoubleJumped = true;
                 }
             }
+        jumpPressed = false;
 
         /**
          * Right movement control, changes the state and direction to walk to the right.
@@ -328,8 +331,6 @@ public class PlayerController : MonoBehaviour {
             if (currentDirection == "left")
                 transform.Translate(circularMover.trans);
 
-            // With currentDirection null, neither branch runs and the player does not follow the
-            // circle.
             if (currentDirection == "right")
                 transform.Translate(new Vector3(-circularMover.trans.x, circularMover.trans.y));
         }
@@ -342,6 +343,10 @@ public class PlayerController : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
+
+        //Remember a jump press until the next fixed step, which may not run in this frame
+        if (Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.Space))
+            jumpPressed = true;
 
         //Bring the velocity to a stop if the player is grounded
         if (gameObject.GetComponent<Rigidbody2D>().velocity.x != 0)
@@ -379,6 +384,7 @@ public class PlayerController : MonoBehaviour {
         {
             // Any qualifying contact counts as ground, including a wall hit from the side.
             isGrounded = true;
+            surfacesTouched++;
             changeState(STATE_IDLE);
         }
 
@@ -435,6 +441,7 @@ public class PlayerController : MonoBehaviour {
                     new Vector2(-hitForceX, hitForceY);
                 // Knocked to the left, away from a bumper on the player's right.
                 launched = true;
+                isGrounded = false;
 
             }else if(collision.transform.position.x < transform.position.x && launched == false)
             {
@@ -443,6 +450,7 @@ public class PlayerController : MonoBehaviour {
                     new Vector2(hitForceX, hitForceY);
                 // Knocked to the right, away from a bumper on the player's left.
                 launched = true;
+                isGrounded = false;
 
             }
         }
@@ -452,6 +460,25 @@ public class PlayerController : MonoBehaviour {
         {
             //Move the player to the alien scene
             SceneManager.LoadScene(4);               
+        }
+    }
+
+    /**
+     * Checks if the player has left the last surface it touched, so that it is in the air and no
+     * longer follows a mover.
+     */
+    void OnCollisionExit2D(Collision2D collision)
+    {
+        if (collision.gameObject.tag == "Platform" || collision.gameObject.tag == "Mover"
+            || collision.gameObject.tag == "CircleMover" || collision.gameObject.tag == "Goal")
+        {
+            surfacesTouched--;
+            if (surfacesTouched == 0)
+            {
+                isGrounded = false;
+                followMover = false;
+                followCircle = false;
+            }
         }
     }
 

@@ -20,8 +20,7 @@ public class ThoughtTextChangerScene2 : MonoBehaviour {
         //Print the thought text in the chosen language
         if (language == "english")
         {
-            // The English line differs in meaning from the other three here.
-            GetComponent<Text>().text = "I need to get this message to the broadcast room";
+            GetComponent<Text>().text = "I need to check the antenna";
         }
         else if (language == "spanish")
         {
@@ -30,7 +29,7 @@ public class ThoughtTextChangerScene2 : MonoBehaviour {
         else if (language == "german")
         {
             // Unknown language values leave the scene's text unchanged.
-            GetComponent<Text>().text = "ch muss auf die Antenne schauen";
+            GetComponent<Text>().text = "Ich muss auf die Antenne schauen";
         }
         else if (language == "russian")
         {

@@ -119,6 +119,8 @@ namespace UnityEngine
 
         /// <summary>Calls the method once time seconds of frames have passed, unless this is destroyed first.</summary>
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Engine.clock + time));
+
+        public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.behaviour == this && i.method == methodName);
     }
 
     public class Transform : Component

@@ -90,6 +90,9 @@ public class GameTests
         Begin("spanish", 2);
         Play("wait 0.1");
         Assert.Equal("Necesito comprobar la antena", Get<Text>("thought").text);
+        Begin("english", 2);
+        Play("wait 0.1");
+        Assert.Equal("I need to check the antenna", Get<Text>("thought").text);
     }
 
     [Fact]
@@ -171,6 +174,9 @@ public class GameTests
         Play("wait 0.1");
         Assert.Equal(0, State);
         Assert.True(Quits("press escape"));
+        Begin("english", 3);
+        Play("wait 3.1", "hold left 1");
+        Near(-3, At("player").x);
     }
 
     [Fact]
@@ -178,6 +184,8 @@ public class GameTests
     {
         Begin("english");
         Play("wait 3.1");
+        Assert.Equal(0, Jump());
+        Play("touch ground", "leave ground");
         Assert.Equal(0, Jump());
         Play("touch ground");
         Assert.Equal(8, Jump());
@@ -208,7 +216,7 @@ public class GameTests
     public void BumperKnocksAwayFromItsSideAndLocksUntilLandingOrHalfASecondOnALadder()
     {
         Begin("english", 2);
-        Play("touch ground", "wait 3.1", "press up", "touch dragon");
+        Play("touch ground", "wait 3.1", "touch dragon");
         Assert.True(Velocity.x < 0 && Velocity.y == 6);
         Play("wait 0.2");
         var slowed = Velocity.x;
@@ -325,6 +333,11 @@ public class GameTests
         GameObject.Find("hazard").transform.position = new Vector3(6, 1);
         Play("wait 3.1", "hold right 1.6");
         Assert.Equal("Untagged", cat.tag);
+        Begin("english");
+        cat = GameObject.Find("cat");
+        cat.GetComponent<PolygonCollider2D>().enabled = false;
+        Play("wait 3.1", "hold right 1.6");
+        Assert.Equal(new Vector2(-2, 3), cat.GetComponent<Rigidbody2D>().velocity);
         Begin("english");
         cat = GameObject.Find("cat");
         UnityEngine.Object.Destroy(cat.GetComponent<PolygonCollider2D>());
