@@ -17,13 +17,12 @@ public class EndButtonHandler : MonoBehaviour {
     void Start () {
 
         //Initialize the two buttons
-        Button englishButton = playAgain.GetComponent<Button>();
-        // Despite the local names, these are the play-again and exit buttons.
-        Button spanishButton = exit.GetComponent<Button>();
+        Button playAgainButton = playAgain.GetComponent<Button>();
+        Button exitButton = exit.GetComponent<Button>();
 
         //When pressed, perform two events - restart the loop and quit the game
-        englishButton.onClick.AddListener(PlayAgain);
-        spanishButton.onClick.AddListener(Exit);   
+        playAgainButton.onClick.AddListener(PlayAgain);
+        exitButton.onClick.AddListener(Exit);   
 
     }
 	
